@@ -214,7 +214,7 @@ public class Agent : MonoBehaviour
 
     /// <summary>
     /// Tests bit index_num of check_num; indexes above 31 fall outside an int and give false. Bit
-    /// 31 makes the value negative, so "&gt; 0" reports false for it.
+    /// 31 makes the masked value negative, so it is compared with 0.
     /// </summary>
     public static bool CheckIntNum(int check_num, int index_num)
     {
@@ -223,7 +223,7 @@ public class Agent : MonoBehaviour
             return false;
         }
 
-        return (check_num & (1 << index_num)) > 0;
+        return (check_num & (1 << index_num)) != 0;
     }
 
     /// <summary>

@@ -88,9 +88,9 @@ public class AudioPlayer : MonoBehaviour
             }
         }
 
-        // This reads a key other than the one Agent saves, so Agent's music switch does not govern
-        // the autoplay music. One track marked playOnAwake is picked at random.
-        if (PlayerPrefs.GetInt("MicroRacers_is_sound_on", 1) == 1 && listMusicIds.Count > 0) 
+        // Agent's saved music switch governs the autoplay music. One track marked playOnAwake is
+        // picked at random.
+        if (PlayerPrefs.GetInt("Triceratopsis_music_on", 1) == 1 && listMusicIds.Count > 0) 
             playMusic(listMusicIds[UnityEngine.Random.Range(0, listMusicIds.Count)]);
     }
 
