@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class Level
 {
-    public static readonly string[] EnemyKinds = { "Raptor", "Dilophosaurus", "Stegosaurus", "Ankylosaurus", "Pachycephalosaurus", "Allosaurus", "Carnotaurus", "Spinosaurus", "Tyrannosaurus" };
+    static readonly string[] EnemyKinds = { "Raptor", "Dilophosaurus", "Stegosaurus", "Ankylosaurus", "Pachycephalosaurus", "Allosaurus", "Carnotaurus", "Spinosaurus", "Tyrannosaurus" };
     static readonly string[] PlayerClips = { Player.ANIME_IDLE, Player.ANIME_WALK, Player.ANIME_RUN, Player.ANIME_ATTACK, Player.ANIME_HURT, Player.ANIME_DEATH, Player.ANIME_CIRCLE };
 
     public Player player;
@@ -239,7 +239,7 @@ public class Level
                 Input.touched = true;
                 Step();
                 break;
-            case "key" when w.Length == 2 && Enum.TryParse(w[1], true, out KeyCode key) && Enum.IsDefined(key) && key != KeyCode.None:
+            case "key" when w.Length == 2 && char.IsLetter(w[1][0]) && Enum.TryParse(w[1], true, out KeyCode key) && Enum.IsDefined(key):
                 Input.down.Add(key);
                 Step();
                 break;

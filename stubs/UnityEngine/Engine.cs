@@ -44,14 +44,13 @@ namespace UnityEngine
         }
 
         /// <summary>A message that reaches the named object on the next frame.</summary>
-        public static void Post(string target, string method, object arg) => posted.Add((target, method, arg));
+        internal static void Post(string target, string method, object arg) => posted.Add((target, method, arg));
 
         /// <summary>One frame: messages, Start, triggers, Update, LateUpdate, then destruction.</summary>
         public static void Step()
         {
             Time.unscaledDeltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
-            Time.time += Time.deltaTime;
             Time.unscaledTime += Time.unscaledDeltaTime;
 
             var messages = posted.ToArray();
@@ -144,10 +143,10 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float timeScale = 1, deltaTime, unscaledDeltaTime, time, unscaledTime;
+        public static float timeScale = 1, deltaTime, unscaledDeltaTime, unscaledTime;
     }
 
-    public enum KeyCode { None, Space, Escape, Home }
+    public enum KeyCode { Space, Escape, Home }
 
     /// <summary>What the host sets for one frame: keys pressed, and a touch at mousePosition.</summary>
     public static class Input

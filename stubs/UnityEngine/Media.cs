@@ -15,7 +15,8 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public float speed = 1, time;
+        public float speed = 1;
+        internal float time;
         internal AnimationClip clip;
         internal bool playing;
     }
