@@ -122,7 +122,8 @@ public class RuleTests
     [Fact]
     public void AutoplayMusicFollowsTheMusicSwitchThatAgentSaves()
     {
-        PlayerPrefs.SetInt("Triceratopsis_music_on", 0);
+        Agent.is_music_on = false;
+        Agent.SaveMusicAndSound();
         try
         {
             Level lv = Level.Load(0, 1);
@@ -130,7 +131,8 @@ public class RuleTests
         }
         finally
         {
-            PlayerPrefs.SetInt("Triceratopsis_music_on", 1);
+            Agent.is_music_on = true;
+            Agent.SaveMusicAndSound();
         }
         Level on = Level.Load(0, 1);
         Assert.Contains(on.audio.transform.Find("Music").Cast<Transform>(), m => m.GetComponent<AudioSource>().isPlaying);
