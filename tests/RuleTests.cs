@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-/// <summary>The rules and branches that the jobs rest on, grouped by the part they test.</summary>
+/// <summary>The rules and branches that the game's features rest on, grouped by the part they test.</summary>
 public class RuleTests
 {
     [Fact]

@@ -4,11 +4,11 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-/// <summary>One test a job (J1–J20), through the example's scene and the game's own scripts.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, through the example's scene and the game's own scripts.</summary>
+public class GameTests
 {
     [Fact]
-    public void J1_LevelStartsByMode()
+    public void LevelStartsByMode()
     {
         AndroidActivity.calls.Clear();
         Level lv = Level.Load(1, 4);
@@ -31,7 +31,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_StickTurnsWalksRunsAndPullsBackToTurnRound()
+    public void StickTurnsWalksRunsAndPullsBackToTurnRound()
     {
         Level lv = Play(0);
         Transform p = lv.player.transform;
@@ -58,7 +58,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_AttackHurtsEnemiesInReachAndTurnsToTheWeakest()
+    public void AttackHurtsEnemiesInReachAndTurnsToTheWeakest()
     {
         Level lv = Play(2, 8);
         Transform p = lv.player.transform;
@@ -88,7 +88,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_HealthDrainsAndDeathEndsTheGame()
+    public void HealthDrainsAndDeathEndsTheGame()
     {
         Level lv = Play(0);
         Player pl = lv.player;
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_CameraFollowsBehindAndSwitchesHeight()
+    public void CameraFollowsBehindAndSwitchesHeight()
     {
         Level lv = Play(0);
         Transform p = lv.player.transform, cam = Camera.main.transform;
@@ -125,7 +125,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_TapPutsTheBallOnTheGroundAndTurnsThePlayerToIt()
+    public void TapPutsTheBallOnTheGroundAndTurnsThePlayerToIt()
     {
         Level lv = Play(0);
         lv.Wait(3);
@@ -139,7 +139,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_BornPointsSpawnOutOfSightAndRefillAfterAKill()
+    public void BornPointsSpawnOutOfSightAndRefillAfterAKill()
     {
         Level lv = Play(0);
         BornPoint near = GameObject.Find("BornPoint3").GetComponent<BornPoint>();
@@ -159,7 +159,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_EnemiesChaseBiteAndDie()
+    public void EnemiesChaseBiteAndDie()
     {
         Level lv = Play(2, 3);
         Player pl = lv.player;
@@ -185,7 +185,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_DuelWinsOnTheThirdKillAndAdventureOnItsTargetKind()
+    public void DuelWinsOnTheThirdKillAndAdventureOnItsTargetKind()
     {
         Level lv = Play(2, 0);
         Enemy[] e = Enemies(lv);
@@ -209,7 +209,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_AnimalsWanderAndFallAway()
+    public void AnimalsWanderAndFallAway()
     {
         Level lv = Play(0);
         Transform[] animals = GameObject.Find("Animals").transform.Cast<Transform>().ToArray();
@@ -228,7 +228,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_TerrainPushesThePlayerBack()
+    public void TerrainPushesThePlayerBack()
     {
         Level lv = Play(0);
         Transform p = lv.player.transform;
@@ -241,7 +241,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_PauseAndLevelButtons()
+    public void PauseAndLevelButtons()
     {
         Level lv = Play(1, 2);
         Assert.True(lv.Click("ContinueBtn"));
@@ -276,7 +276,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_GiftDialogAndUnpaidPurchase()
+    public void GiftDialogAndUnpaidPurchase()
     {
         AndroidActivity.calls.Clear();
         Level lv = Level.Load(0, 1);
@@ -294,7 +294,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_MeatCounter()
+    public void MeatCounter()
     {
         Level lv = Play(0);
         int total = MainUI.total_meat_num;
@@ -310,7 +310,7 @@ public class JobTests
     [InlineData(1, false, "AdventrueFailed", 31)]
     [InlineData(2, true, "YouWin", 33)]
     [InlineData(2, false, "YouLost", 31)]
-    public void J15_GameOverPanelOfTheModeAndResult(int mode, bool success, string panel, int sound)
+    public void GameOverPanelOfTheModeAndResult(int mode, bool success, string panel, int sound)
     {
         Level lv = Play(mode);
         GameObject shown = lv.ui.game_over_ui.transform.Find(panel).gameObject;
@@ -324,7 +324,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_FormsAndDebugText()
+    public void FormsAndDebugText()
     {
         Level lv = Play(0);
         lv.ui.ShowForm("PauseUI");
@@ -337,7 +337,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_AudioPlayerSourcesAndRules()
+    public void AudioPlayerSourcesAndRules()
     {
         Level lv = Play(0);
         AudioPlayer a = lv.audio;
@@ -375,7 +375,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_SwitchesGovernAudioAndEscapeSavesForTheNextRun()
+    public void SwitchesGovernAudioAndEscapeSavesForTheNextRun()
     {
         Level lv = Play(0);
         Agent agent = lv.audio.GetComponent<Agent>();
@@ -409,7 +409,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_SceneRequests()
+    public void SceneRequests()
     {
         Level lv = Play(0);
         Agent.LoadScene(0);
@@ -427,7 +427,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_AgentHelpers()
+    public void AgentHelpers()
     {
         Assert.Equal(12, Agent.ParseInt("Level12", "Level"));
         Assert.Equal(-1, Agent.ParseInt("12", "Level"));
