@@ -47,8 +47,8 @@ public class Agent : MonoBehaviour
         instance = this;
         // The flags default to on (1) when nothing has been saved yet, and these keys must match
         // the ones in SaveMusicAndSound.
-        is_music_on = PlayerPrefs.GetInt("Triceratopsis_music_on", 1) == 1;
-        is_sound_on = PlayerPrefs.GetInt("Triceratopsis_sound_on", 1) == 1;
+        is_music_on = PlayerPrefs.GetInt(PROJECT_NAME + "is_music_on", 1) == 1;
+        is_sound_on = PlayerPrefs.GetInt(PROJECT_NAME + "is_sound_on", 1) == 1;
     }
 
     // Use this for initialization
@@ -86,8 +86,8 @@ public class Agent : MonoBehaviour
 
     public static void SaveMusicAndSound()
     {
-        PlayerPrefs.SetInt("Triceratopsis_sound_on", is_sound_on ? 1 : 0);
-        PlayerPrefs.SetInt("Triceratopsis_music_on", is_music_on ? 1 : 0);
+        PlayerPrefs.SetInt(PROJECT_NAME + "is_sound_on", is_sound_on ? 1 : 0);
+        PlayerPrefs.SetInt(PROJECT_NAME + "is_music_on", is_music_on ? 1 : 0);
     }
 
     public void PlaySound(int index)

@@ -90,7 +90,7 @@ public class AudioPlayer : MonoBehaviour
 
         // Agent's saved music switch governs the autoplay music. One track marked playOnAwake is
         // picked at random.
-        if (PlayerPrefs.GetInt("Triceratopsis_music_on", 1) == 1 && listMusicIds.Count > 0) 
+        if (PlayerPrefs.GetInt(Agent.PROJECT_NAME + "is_music_on", 1) == 1 && listMusicIds.Count > 0) 
             playMusic(listMusicIds[UnityEngine.Random.Range(0, listMusicIds.Count)]);
     }
 
