@@ -17,7 +17,7 @@ public class BornPoint : MonoBehaviour
 
     int cur_count;      //current count that need born
 
-    public int[] enemiesRate = new int[9];
+    public int[] enemiesRate = new int[Enemies.KIND_NUM];
 
 	void Start()
 	{
@@ -28,7 +28,7 @@ public class BornPoint : MonoBehaviour
 
             // Builds running totals from the weights for a weighted pick. Weights {2,0,3} give
             // {2,0,5}; a zero weight stays 0 and is never picked.
-            enemy_rate_array = new int[9];
+            enemy_rate_array = new int[Enemies.KIND_NUM];
             max_rate = 0;
             // enemiesRate must hold at least 9 entries or this loop throws.
             for (int i = 0; i < enemy_rate_array.Length; i++)

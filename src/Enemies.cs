@@ -7,7 +7,7 @@ public class Enemies : MonoBehaviour
 {
     public static Enemies Instance;
 
-    public GameObject[] enemies_array = new GameObject[9];
+    public GameObject[] enemies_array = new GameObject[KIND_NUM];
 
     public const int KIND_NUM = 9;
 
