@@ -299,20 +299,20 @@ public class Player : MonoBehaviour
 		Enemy select_enemy = null;
 		foreach( Transform trans in enemies )
 		{
-			Enemy tag = trans.GetComponent<Enemy>();
+			Enemy enemy = trans.GetComponent<Enemy>();
 			
-			if(tag != null && tag.is_active && tag.DistanceToPlayer() < attackDistance)
+			if(enemy != null && enemy.is_active && enemy.DistanceToPlayer() < attackDistance)
 			{
 				if(IsTurnReady())
 				{
-					if(select_enemy == null || tag.cur_hp < select_enemy.GetComponent<Enemy>().cur_hp)
+					if(select_enemy == null || enemy.cur_hp < select_enemy.cur_hp)
 					{
-						select_enemy = tag;
+						select_enemy = enemy;
 					}
 				}
 				
-				if(tag.gameObject.activeSelf && tag != null)
-					tag.ReceiveHurt(attack_power);
+				if(enemy.gameObject.activeSelf && enemy != null)
+					enemy.ReceiveHurt(attack_power);
 			}
 		}
 		
