@@ -207,9 +207,7 @@ public class Agent : MonoBehaviour
             return -1;
         }
 
-        string num_str = str.Replace(str_pre, string.Empty);
-        int num = int.Parse(num_str);
-        return num;
+        return int.Parse(str.Replace(str_pre, string.Empty));
     }
 
     /// <summary>
