@@ -30,7 +30,7 @@ public class BornPoint : MonoBehaviour
             // {2,0,5}; a zero weight stays 0 and is never picked.
             enemy_rate_array = new int[Enemies.KIND_NUM];
             max_rate = 0;
-            // enemiesRate must hold at least 9 entries or this loop throws.
+            // enemiesRate must hold at least Enemies.KIND_NUM entries or this loop throws.
             for (int i = 0; i < enemy_rate_array.Length; i++)
             {
                 if (enemiesRate[i] > 0)
